@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class DataParser
+{
+    const char outSeparanor = ';';
+    const char innerSeparanor = '|';
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class Main : MonoBehaviour {
+
+	void Start ()
+	{
+
+	}
+	
+	void Update ()
+	{
+	}
+}
