@@ -620,7 +620,7 @@ public class CountryMap : MonoBehaviour, IPointerClickHandler
 
         Result.Add("с");
         Result.Add(infoCountry.temperature == CountryTemperature.Hot ? "жарким" : (infoCountry.temperature ==CountryTemperature.Cold ? "холодным" : "умеренным"));
-        Result.Add(infoCountry.climate == CountryClimat.Dry ? "cухим" : "влажным");
+        Result.Add(infoCountry.climate == CountryClimate.Dry ? "cухим" : "влажным");
         Result.Add("климатом");
 
         return Result;

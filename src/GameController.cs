@@ -344,7 +344,7 @@ public class GameController : MonoBehaviour
                 {
                     if (InfectedCountries.Count != 0)
                     {
-                        int type = DNA <= 2 ? (int)PopupType.VPIN4 : (int)PopupType.VPIN3;
+                        int type = DNA <= 2 ? (int)PopupType.VPIN2 : (int)PopupType.VPIN3;
                         popupController.ShowPopup(true, (PopupType)type,
                             DNA, cm);
                     }
