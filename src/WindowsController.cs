@@ -96,7 +96,8 @@ public class WindowsController : MonoBehaviour
                 if (askName)
                     ShowVirusInputNameWindow();
             });
-            Show(TutorialWindow);
+            Pause(TutorialWindow);
+            TutorialWindow.ShowWindows();
         }
         else if (askName)
             ShowVirusInputNameWindow();
@@ -105,19 +106,22 @@ public class WindowsController : MonoBehaviour
     #region Окна
     public void ShowDiseaseWindow()
     {
-        Show(NowDisease);
+        Pause(NowDisease);
+        NowDisease.ShowWindows();
     }
 
     public void ShowWorldWindow()
     {
+        Pause(WorldWindow);
+        WorldWindow.ShowWindows();
         WorldWindow.RefreshInfo();
-        Show(WorldWindow);
         WorldWindow.OpenOverall();
     }
 
     public void ShowMenuWindow()
     {
-        Show(MenuWindow);
+        Pause(MenuWindow);
+        MenuWindow.ShowWindows();
     }
 
     //Описание выбранной страны (значок рядом с именем)
@@ -143,16 +147,11 @@ public class WindowsController : MonoBehaviour
             if (VirusInputNameWindow.accept && VirusInputNameWindow.GetTextInput() != string.Empty)
                 StaticData.NowVirus.NameVirus = VirusInputNameWindow.GetTextInput();
         });
-        Show(VirusInputNameWindow);
+        Pause(VirusInputNameWindow);
+        VirusInputNameWindow.ShowWindows();
     }
 
-    //Окно открылось - игра на паузе, закрылось - игра идёт (если игрок сам не поставил паузу)
-    private void Show(WindowsGame window)
-    {
-        Pause(window);
-        window.ShowWindows();
-    }
-
+    //Окно открывается - игра на паузе, закрывается - игра идёт (если игрок сам не поставил паузу)
     private void Pause(WindowsGame window)
     {
         if (window.isActive)

@@ -62,6 +62,8 @@ namespace UnityEngine
         public static GameObject MakePrefab(GameObject go)
         {
             go.isPrefab = true;
+            go.activeState = false;
+            RemoveRoot(go);
             return go;
         }
 
@@ -307,7 +309,7 @@ namespace UnityEngine
 
         private static GameObject Copy(GameObject original, Dictionary<object, object> map)
         {
-            GameObject go = new GameObject(original.name) { active = original.active, layer = original.layer, tag = original.tag, isStatic = original.isStatic };
+            GameObject go = new GameObject(original.name) { active = original.active, activeState = false, layer = original.layer, tag = original.tag, isStatic = original.isStatic };
             map[original] = go;
             map[original.transform] = go.transform;
             foreach (Component c in original.components.Skip(1))

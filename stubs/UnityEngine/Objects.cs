@@ -79,6 +79,7 @@ namespace UnityEngine
             this.name = name;
             components.Add(new RectTransform { gameObject = this });
             Host.AddRoot(this);
+            activeState = activeInHierarchy;
         }
 
         public Transform transform { get { return (Transform)components[0]; } }
