@@ -19,13 +19,16 @@ namespace UnityEngine
 
         private static readonly List<GameObject> roots = new List<GameObject>();
         private static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
+        private static readonly List<MonoBehaviour> updaters = new List<MonoBehaviour>();
+        private static readonly List<MonoBehaviour> lateUpdaters = new List<MonoBehaviour>();
         private static readonly HashSet<Component> awoken = new HashSet<Component>();
-        private static readonly List<MonoBehaviour> toStart = new List<MonoBehaviour>();
+        private static readonly HashSet<MonoBehaviour> started = new HashSet<MonoBehaviour>();
+        private static readonly HashSet<MonoBehaviour> toStart = new HashSet<MonoBehaviour>();
         private static readonly List<Coroutine> coroutines = new List<Coroutine>();
         private static readonly List<Tuple<MonoBehaviour, string, float>> invokes = new List<Tuple<MonoBehaviour, string, float>>();
         private static readonly List<Object> toDestroy = new List<Object>();
         private static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-        private static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        private static readonly Dictionary<Tuple<Type, string, int>, MethodInfo> methods = new Dictionary<Tuple<Type, string, int>, MethodInfo>();
         private static string levelToLoad;
 
         public static bool Loading { get; private set; }
@@ -72,16 +75,15 @@ namespace UnityEngine
         {
             Time.Advance(Step);
             foreach (MonoBehaviour b in toStart.ToList())
-                if (b.destroyed) toStart.Remove(b);
-                else if (b.isActiveAndEnabled) { toStart.Remove(b); Call(b, "Start", null); }
-            foreach (MonoBehaviour b in behaviours.ToList())
-                if (b.isActiveAndEnabled && !toStart.Contains(b)) Call(b, "Update", null);
+                if (b.enabled && b.gameObject.activeState && toStart.Remove(b) && started.Add(b)) Call(b, "Start", null);
+            foreach (MonoBehaviour b in updaters.ToList())
+                if (b.enabled && b.gameObject.activeState && started.Contains(b)) Call(b, "Update", null);
             foreach (var i in invokes.ToList())
                 if (i.Item3 <= Time.time && invokes.Remove(i) && !i.Item1.destroyed) Call(i.Item1, i.Item2, null);
             foreach (Coroutine c in coroutines.ToList())
                 if (!c.Done && Ready(c)) Resume(c);
-            foreach (MonoBehaviour b in behaviours.ToList())
-                if (b.isActiveAndEnabled && !toStart.Contains(b)) Call(b, "LateUpdate", null);
+            foreach (MonoBehaviour b in lateUpdaters.ToList())
+                if (b.enabled && b.gameObject.activeState && started.Contains(b)) Call(b, "LateUpdate", null);
             foreach (Object o in toDestroy.ToList()) DestroyNow(o);
             toDestroy.Clear();
             Input.EndFrame();
@@ -106,7 +108,12 @@ namespace UnityEngine
 
         internal static void Added(Component c)
         {
-            if (c is MonoBehaviour mb) behaviours.Add(mb);
+            if (c is MonoBehaviour mb)
+            {
+                behaviours.Add(mb);
+                if (Find(c.GetType(), "Update", 0) != null) updaters.Add(mb);
+                if (Find(c.GetType(), "LateUpdate", 0) != null) lateUpdaters.Add(mb);
+            }
             if (c.gameObject.activeState) Wake(c);
         }
 
@@ -129,6 +136,7 @@ namespace UnityEngine
                 foreach (Component c in go.components.ToList())
                     if (c is MonoBehaviour mb && awoken.Contains(mb))
                     {
+                        toStart.Remove(mb);
                         StopCoroutines(mb, x => true);
                         if (mb.enabled) Call(mb, "OnDisable", null);
                     }
@@ -145,10 +153,11 @@ namespace UnityEngine
         private static void Wake(Component c)
         {
             if (c.destroyed || !c.gameObject.activeState) return;
-            if (awoken.Add(c))
+            if (awoken.Add(c)) Call(c, "Awake", null);
+            if (c is MonoBehaviour mb && !started.Contains(mb))
             {
-                Call(c, "Awake", null);
-                if (c is MonoBehaviour mb && Find(c.GetType(), "Start", 0) != null) toStart.Add(mb);
+                if (Find(c.GetType(), "Start", 0) != null) toStart.Add(mb);
+                else started.Add(mb);
             }
             if (c is Behaviour b && b.enabled && c.gameObject.activeState && !c.destroyed) Call(c, "OnEnable", null);
         }
@@ -197,7 +206,10 @@ namespace UnityEngine
             if (c is MonoBehaviour mb)
             {
                 behaviours.Remove(mb);
+                updaters.Remove(mb);
+                lateUpdaters.Remove(mb);
                 toStart.Remove(mb);
+                started.Remove(mb);
                 StopCoroutines(mb, x => true);
                 CancelInvoke(mb);
             }
@@ -207,7 +219,7 @@ namespace UnityEngine
 
         private static MethodInfo Find(Type type, string name, int args)
         {
-            string key = type.FullName + ":" + name + ":" + args;
+            var key = Tuple.Create(type, name, args);
             if (methods.TryGetValue(key, out MethodInfo found)) return found;
             const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
             for (Type t = type; t != null && found == null; t = t.BaseType)
