@@ -57,7 +57,7 @@ public static class Player
                 else answer = "wait takes seconds\n";
                 return answer;
             case "quit":
-                Host.Quit();
+                Application.Quit();
                 return answer;
             default: return "commands: show, click NAME, type NAME TEXT, slide NAME VALUE, key KEYCODE, wait SECONDS, quit\n";
         }

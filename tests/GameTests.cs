@@ -1,0 +1,149 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static Session;
+
+public class GameTests
+{
+    [Fact]
+    public void EvolveSpendsDnaAndFillsTheBarsOrPlaysWrong()
+    {
+        Start();
+        Run(NewVirusGame);
+        StaticData.NowDna = 4;
+        string chosen = Run("click Evolve virus", "wait 1", "click Contact 1");
+        Assert.Equal("Contact", Text("Modification"));
+        Assert.Equal("Contact, level 1: strengthens — spreads by touch", Text("Description"));
+        Assert.Equal("- 3 DNA", Text("Price"));
+        string evolved = Run("click Evolve", "wait 1");
+        Assert.Contains("plays virus_evolve", evolved);
+        Assert.Equal(1, StaticData.NowDna);
+        Assert.True(Find<WindowsController>().VirusDisease.NowInfectivity.fillAmount > 0);
+        Assert.Contains("plays Wrong", Run("click Contact 2", "click Evolve"));
+        Assert.Equal(1, StaticData.VirusProgress[0]);
+    }
+
+    [Fact]
+    public void AntidotePaysMoneyAndTwiceThePriceOnTransmission()
+    {
+        Start();
+        Run(NewAntidoteGame);
+        StaticData.NowMoney = 100;
+        Run("click Develop antidote", "wait 1", "click Contact 1", "click Develop", "click Symptoms tab", "wait 1");
+        Assert.Equal(100 - 2 * 3, StaticData.NowMoney);
+        Run("click Cough 1", "click Develop");
+        Assert.Equal(100 - 2 * 3 - 4, StaticData.NowMoney);
+        Assert.Equal(1, StaticData.AntidotProgress[7]);
+    }
+
+    [Fact]
+    public void WorldWindowShowsTheTotalsAndTheCountriesTable()
+    {
+        Start();
+        Run(NewVirusGame);
+        Run("click Китай", "click Popup", "wait 3", "click World", "wait 1");
+        Assert.Equal("100%", Text("World healthy %"));
+        Assert.Equal(StaticData.NowInfected.ToString("#,##0"), Text("World infected"));
+        Run("click Countries tab", "wait 1");
+        Assert.Equal("<color=red>China</color>", Text("Китай in table"));
+        Assert.Equal("Japan", Text("Япония in table"));
+    }
+
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void SaveAndExitThenContinueBringsBackTheSameGame(bool virus)
+    {
+        Start();
+        Run(virus ? NewVirusGame : NewAntidoteGame);
+        if (virus) Run("click Китай", "click Popup");
+        Run("wait 10", "click Pause", "wait 2");
+        string date = Text("Date"), infected = Text("Infected"), dead = Text("Dead");
+        Run("click Menu", "wait 1", "click Save and exit", "wait 1", "click Yes", "wait 2");
+        Assert.Equal("Menu", Host.LoadedLevel);
+        Run("click Back from mode choice", "wait 1", "click Play", "wait 1", "click Continue", "wait 1");
+        Assert.Equal("Game", Host.LoadedLevel);
+        Assert.Equal(virus, StaticData.isVirusGame);
+        Assert.Equal(date, Text("Date"));
+        Assert.Equal(infected, Text("Infected"));
+        Assert.Equal(dead, Text("Dead"));
+        if (!virus) Assert.NotEmpty(Find<WindowsController>().MailBox.Messages);
+    }
+
+    [Fact]
+    public void AnOpenWindowPausesTheDaysAndClosingKeepsThePlayersOwnPause()
+    {
+        Start();
+        Run(NewVirusGame);
+        Run("click Китай", "click Popup", "click World", "wait 2");
+        string date = Text("Date");
+        Run("wait 5");
+        Assert.Equal(date, Text("Date"));
+        Run("click Close world", "wait 5");
+        Assert.NotEqual(date, Text("Date"));
+        Run("click Pause", "click Menu", "wait 1", "click Close menu", "wait 2");
+        date = Text("Date");
+        Run("wait 5");
+        Assert.Equal(date, Text("Date"));
+    }
+
+    [Fact]
+    public void RestartBeginsANewGame()
+    {
+        Start();
+        Run(NewVirusGame);
+        Run("click Китай", "click Popup", "wait 10");
+        Assert.NotEqual("0", Text("Infected"));
+        Run("click Menu", "wait 1", "click Restart", "wait 1", "click Yes", "wait 2", "click Skip name", "wait 1");
+        Assert.Equal("Game", Host.LoadedLevel);
+        Assert.Equal("0", Text("Infected"));
+        Assert.Contains("[Китай]", Run("show"));
+    }
+
+    [Fact]
+    public void TheVirusWinShowsItsMessageAndStopsTheGame()
+    {
+        Start();
+        Run(NewVirusGame);
+        Run("click Китай", "click Popup", "wait 2");
+        Find<GameController>().p1();
+        Run("wait 1");
+        Assert.Equal("The virus has wiped out mankind.", Text("Message text"));
+        Run("click Close message", "wait 1");
+        Assert.Equal(GameStatus.Stop, StaticData.NowGameStatus);
+        string date = Text("Date");
+        Run("wait 5");
+        Assert.Equal(date, Text("Date"));
+    }
+
+    [Fact]
+    public void TheAntidoteWinShowsItsMessageAndStartsTheHealing()
+    {
+        Start();
+        Run(NewAntidoteGame);
+        Run("wait 10");
+        decimal infected = StaticData.NowInfected;
+        Find<GameController>().p0();
+        Run("wait 1");
+        Assert.Equal("The antidote is ready: the virus is beaten!", Text("Message text"));
+        Run("click Close message", "wait 5");
+        Assert.True(StaticData.NowInfected < infected);
+        Assert.True(StaticData.NowHealthy > 0);
+    }
+
+    [Fact]
+    public void TheWatchVideoButtonShowsInTimeAndPaysAHundred()
+    {
+        Start();
+        Run(NewVirusGame);
+        Run("click Китай", "click Popup", "wait 30");
+        Assert.DoesNotContain("[Video for DNA]", Run("show"));
+        Run("wait 35");
+        Assert.Contains("[Video for DNA]", Run("show"));
+        int dna = StaticData.NowDna;
+        string shown = Run("click Video for DNA", "wait 1", "click Watch", "wait 1");
+        Assert.Contains("[ad] interstitial shown", shown);
+        Assert.Equal(dna + 100, StaticData.NowDna);
+        Assert.DoesNotContain("[Video for DNA]", Run("show"));
+    }
+}

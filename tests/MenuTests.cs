@@ -1,0 +1,68 @@
+using System.Globalization;
+using UnityEngine;
+using Xunit;
+using static Session;
+
+public class MenuTests
+{
+    [Fact]
+    public void PlayAndVirusChoiceReachTheGameWithItsDateAndCounts()
+    {
+        Start();
+        Assert.Contains("[Play]", Run("show"));
+        Run(NewVirusGame);
+        Assert.Equal("Game", Host.LoadedLevel);
+        Assert.Equal(StaticData.NowDate.ToString("d.MM.yyyy"), Text("Date"));
+        Assert.Equal("0", Text("Infected"));
+        Assert.Equal("0", Text("Dead"));
+        Assert.Equal("World", Text("Country"));
+    }
+
+    [Fact]
+    public void SettingsComeBackAfterARestart()
+    {
+        Start();
+        Run("click Settings", "wait 1", "slide Music volume 0.25", "click Sound", "click Hard", "click Back from settings", "wait 1");
+        Restart();
+        Run("click Settings", "wait 1");
+        Assert.Equal("0.25", Text("Music volume"));
+        Assert.Equal("0", Text("Sound volume"));
+        Assert.Equal(0.8f, StaticData.NowDifficult);
+    }
+
+    [Fact]
+    public void ExitWindowAsksForARatingTheFirstTimeOnly()
+    {
+        Start();
+        Run("click Exit", "wait 1");
+        Assert.NotNull(Text("Please rate"));
+        Run("click Stay", "wait 1");
+        Restart();
+        Run("click Exit", "wait 1");
+        Assert.Null(Text("Please rate"));
+        Assert.NotNull(Text("Really quit"));
+    }
+
+    [Fact]
+    public void PlayOffersContinueOnlyOnceAGameIsSaved()
+    {
+        Start();
+        string first = Run("click Play", "wait 1", "show");
+        Assert.Contains("[Play virus]", first);
+        Assert.DoesNotContain("[Continue]", first);
+        Run("click Play virus", "wait 2", "click Close tutorial", "wait 1", "click Skip name", "wait 1",
+            "click Menu", "wait 1", "click Save and exit", "wait 1", "click Yes", "wait 2", "click Back from mode choice", "wait 1");
+        Assert.Contains("[Continue]", Run("click Play", "wait 1", "show"));
+    }
+
+    [Theory]
+    [InlineData("ru_RU.UTF-8", "Богатая урбанизированная страна с умеренным cухим климатом")]
+    [InlineData("en_US.UTF-8", "Rich urbanized country with a temperate dry climate")]
+    public void ASelectedCountrysDescriptionReadsInTheSystemLanguage(string language, string expected)
+    {
+        Start(language);
+        Run(NewVirusGame);
+        Run("click США", "click Country info", "wait 1");
+        Assert.Equal(expected, Text("Message text").Trim());
+    }
+}
