@@ -90,6 +90,7 @@ public static class MenuScene
             view.successImage.gameObject.SetActive(false);
             view.buyButton = Button("Buy product " + (i + 1), view.transform, null, "Buy");
             view.consumable = i == 1;
+            shop.inAppViewsArray[i] = view;
         }
         Button("Open shop", main.transform, () => shop.gameObject.SetActive(true), "Shop");
 

@@ -562,7 +562,7 @@ public class GameController : MonoBehaviour
             else if (!StaticData.isVirusGame && WinEvent != null)
                 WinEvent(wincondition.ProgressModifi);
         }
-        else if (decimal.Compare(StaticData.NowDead, StaticData.FullPopulation) == 0)
+        else if (decimal.Compare(decimal.Round(StaticData.NowDead), StaticData.FullPopulation) == 0)
         {
             if (!StaticData.isVirusGame && LoseEvent != null)
                 LoseEvent(lossCondition.Dead);

@@ -106,7 +106,10 @@ public class GameTests
         Start();
         Run(NewVirusGame);
         Run("click Китай", "click Popup", "wait 2");
-        Find<GameController>().p1();
+        StaticData.NowHealthy = 0;
+        StaticData.NowInfected = 0.0000000001m;
+        StaticData.NowDead = StaticData.FullPopulation - StaticData.NowInfected;
+        Find<GameController>().isEndGame();
         Run("wait 1");
         Assert.Equal("The virus has wiped out mankind.", Text("Message text"));
         Run("click Close message", "wait 1");

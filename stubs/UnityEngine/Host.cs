@@ -74,8 +74,16 @@ namespace UnityEngine
         public static void Frame()
         {
             Time.Advance(Step);
-            foreach (MonoBehaviour b in toStart.ToList())
-                if (b.enabled && b.gameObject.activeState && toStart.Remove(b) && started.Add(b)) Call(b, "Start", null);
+            for (bool any = true; any;)
+            {
+                any = false;
+                foreach (MonoBehaviour b in toStart.ToList())
+                    if (b.enabled && b.gameObject.activeState && toStart.Remove(b) && started.Add(b))
+                    {
+                        any = true;
+                        Call(b, "Start", null);
+                    }
+            }
             foreach (MonoBehaviour b in updaters.ToList())
                 if (b.enabled && b.gameObject.activeState && started.Contains(b)) Call(b, "Update", null);
             foreach (var i in invokes.ToList())
