@@ -48,7 +48,7 @@ public class PopupNewsTests
         int given = 0;
         foreach (CountryMap country in Find<MapController>().GetCountries())
             given += country.NowGivedMoney;
-        Assert.Equal(StaticData.NowMoney - StaticData.AntidotProgress[20] * 0, given);
+        Assert.Equal(StaticData.NowMoney, given);
         Run("click World", "wait 1", "click Countries tab", "wait 1");
         CountryMap paid = Find<MapController>().GetCountries().Find(c => c.NowGivedMoney > 0);
         Assert.Equal(paid.NowGivedMoney + " M", Text(paid.name + " money"));

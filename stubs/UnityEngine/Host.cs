@@ -309,7 +309,6 @@ namespace UnityEngine
             invokes.Add(Tuple.Create(owner, name, Time.time + time));
         }
 
-        internal static bool IsInvoking(MonoBehaviour owner, string name) { return invokes.Any(i => i.Item1 == (object)owner && i.Item2 == name); }
         internal static void CancelInvoke(MonoBehaviour owner) { invokes.RemoveAll(i => i.Item1 == (object)owner); }
     }
 

@@ -165,10 +165,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        private static System.Random source = new System.Random();
-
-        /// <summary>Starts the sequence anew from a seed, so that a run can be repeated.</summary>
-        public static void InitState(int seed) { source = new System.Random(seed); }
+        private static readonly System.Random source = new System.Random();
 
         /// <summary>The maximum is excluded.</summary>
         public static int Range(int min, int max) { return max <= min ? min : source.Next(min, max); }

@@ -295,8 +295,6 @@ namespace UnityEngine
                 Host.EnabledChanged(this);
             }
         }
-
-        public bool isActiveAndEnabled { get { return isEnabled && gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -317,10 +315,6 @@ namespace UnityEngine
         public void StopAllCoroutines() { Host.StopCoroutines(this, c => true); }
 
         public void Invoke(string methodName, float time) { Host.Invoke(this, methodName, time); }
-        public bool IsInvoking(string methodName) { return Host.IsInvoking(this, methodName); }
-        public void CancelInvoke() { Host.CancelInvoke(this); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class YieldInstruction { }

@@ -15,13 +15,11 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float smoothDeltaTime { get { return deltaTime; } }
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
 
         internal static void Advance(float step)
         {
             deltaTime = step * timeScale;
             time += deltaTime;
-            unscaledTime += step;
         }
     }
 
@@ -83,7 +81,6 @@ namespace UnityEngine
     {
         public static void Log(object message) { Console.Error.WriteLine(message); }
         public static void LogWarning(object message) { Console.Error.WriteLine("warning: " + message); }
-        public static void LogError(object message) { Console.Error.WriteLine("error: " + message); }
     }
 
     /// <summary>Kept in a file (PLAYERPREFS_FILE, else PlayerPrefs.txt in the user's data folder), written at every change.</summary>
