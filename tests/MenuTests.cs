@@ -55,6 +55,21 @@ public class MenuTests
         Assert.Contains("[Continue]", Run("click Play", "wait 1", "show"));
     }
 
+    [Fact]
+    public void TheTutorialShowsOnceAModeAndANewVirusGetsItsName()
+    {
+        Start();
+        Assert.Contains("[Close tutorial]", Run("click Play", "wait 1", "click Play virus", "wait 2", "show"));
+        Run("click Close tutorial", "wait 1", "type Virus name field Blob;", "click Accept name", "wait 1");
+        Assert.Equal("Blob", StaticData.NowVirus.NameVirus);
+        Restart();
+        string second = Run("click Play", "wait 1", "click Play virus", "wait 2", "show");
+        Assert.DoesNotContain("[Close tutorial]", second);
+        Assert.Contains("[Accept name]", second);
+        Assert.Contains("[Close tutorial]", Run("click Skip name", "wait 1", "click Menu", "wait 1", "click Save and exit", "wait 1",
+            "click Yes", "wait 2", "click Play antidote", "wait 2", "show"));
+    }
+
     [Theory]
     [InlineData("ru_RU.UTF-8", "Богатая урбанизированная страна с умеренным cухим климатом")]
     [InlineData("en_US.UTF-8", "Rich urbanized country with a temperate dry climate")]
