@@ -99,7 +99,7 @@ public static class GameScene
         map.ocean = Image("Ocean", map.transform, 0, 0, 1920, 1080).gameObject.AddComponent<OceanScript>();
         map.PointPrefs = new[] { Shared.Point };
 
-        string[] lines = Resources.Load<TextAsset>("Data/CountriesInfo").text.Replace("\r\n", "\n").Split('\n');
+        string[] lines = CountryLines();
         Texture2D atlas = new Texture2D(2048, 2048) { name = "countries atlas" };
         var countries = new List<CountryMap>();
         var ports = new List<ShipPort>();
@@ -134,6 +134,12 @@ public static class GameScene
         map.ForAirportContainer = Make("Airports", map.transform).transform;
         map.ForShipPortContainer = Make("Ship ports", map.transform).transform;
         return map;
+    }
+
+    /// <summary>The records of CountriesInfo, one a country.</summary>
+    private static string[] CountryLines()
+    {
+        return Resources.Load<TextAsset>("Data/CountriesInfo").text.Replace("\r\n", "\n").Split('\n');
     }
 
     private static MainPanelWindow Panel(string name, Transform canvas, bool isVirus, GameController game, WindowsController windows)
@@ -258,8 +264,7 @@ public static class GameScene
         Table table = Make<Table>("Table", countries.transform);
         table.Content = table.transform;
         table.Items = new List<TableItem>();
-        string[] names = Resources.Load<TextAsset>("Data/CountriesInfo").text.Replace("\r\n", "\n").Split('\n')
-            .Select(l => l.Split(';')[0]).OrderBy(n => n).ToArray();
+        string[] names = CountryLines().Select(l => l.Split(';')[0]).OrderBy(n => n).ToArray();
         for (int i = 0; i < names.Length; i++)
         {
             TableItem item = Make<TableItem>("Row " + names[i], table.transform);
