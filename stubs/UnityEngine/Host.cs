@@ -137,6 +137,7 @@ namespace UnityEngine
             if (now)
             {
                 foreach (Component c in go.components.ToList()) Wake(c);
+                if (!go.activeState) return;
                 if (Visible(go)) go.SendMessage("OnBecameVisible");
             }
             else
