@@ -322,7 +322,6 @@ namespace UnityEngine
             GameObject copy = Copy(original, map);
             foreach (var pair in map.ToList())
                 if (pair.Key is Component c) CopyFields(c, (Component)pair.Value, map);
-            copy.transform.local = original.transform.local;
             Host.Refresh(copy);
             return copy;
         }

@@ -54,25 +54,20 @@ namespace UnityEngine
         public virtual int height { get; protected set; }
     }
 
-    /// <summary>A blank texture: every pixel is the one colour it was made with (opaque white), read clamped to its size.</summary>
+    /// <summary>A blank texture: every pixel is opaque white, read clamped to its size.</summary>
     public class Texture2D : Texture
     {
-        private readonly Color fill;
-
-        public Texture2D(int width, int height) : this(width, height, Color.white) { }
-
-        public Texture2D(int width, int height, Color fill)
+        public Texture2D(int width, int height)
         {
             this.width = width;
             this.height = height;
-            this.fill = fill;
         }
 
         public Color GetPixel(int x, int y)
         {
             x = Mathf.Clamp(x, 0, width - 1);
             y = Mathf.Clamp(y, 0, height - 1);
-            return fill;
+            return Color.white;
         }
     }
 
