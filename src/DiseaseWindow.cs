@@ -114,8 +114,8 @@ public class DiseaseWindow : WindowsGame
 		{
 			int dnaprice = 0, moneyprice = 0, moneyprice2 = 0, numprice = 0;
 			bool bydna = NowModifi.isVirus && !(StaticData.NowDna < (dnaprice = StaticData.VirusAndAnidotModifications[NowModifi.id][NowModifi.nowIdModifi].price));
-			bool bymoney = !NowModifi.isVirus && NowModifi.transform.parent.name != "Transmission" && !(StaticData.NowMoney < (moneyprice = StaticData.VirusAndAnidotModifications[NowModifi.id][NowModifi.nowIdModifi].price));
-			bool bymoney2 = !NowModifi.isVirus && NowModifi.transform.parent.name == "Transmission" && !(StaticData.NowMoney < (moneyprice2 = StaticData.VirusAndAnidotModifications[NowModifi.id][NowModifi.nowIdModifi].price * 2));
+			bool bymoney = !NowModifi.isVirus && NowModifi.transform.parent.name != "Transmission" && !(StaticData.NowMoney < (moneyprice = (int)(StaticData.VirusAndAnidotModifications[NowModifi.id][NowModifi.nowIdModifi].price * (1 + StaticData.NowVirus.NowModifics[16]))));
+			bool bymoney2 = !NowModifi.isVirus && NowModifi.transform.parent.name == "Transmission" && !(StaticData.NowMoney < (moneyprice2 = (int)(StaticData.VirusAndAnidotModifications[NowModifi.id][NowModifi.nowIdModifi].price * (1 + StaticData.NowVirus.NowModifics[16]) * 2)));
 			bool path = bydna || bymoney || bymoney2;
 
 			numprice = dnaprice + moneyprice + moneyprice2;
@@ -218,7 +218,7 @@ public class DiseaseWindow : WindowsGame
 			{
 				string key = keys[UnityEngine.Random.Range(0, keys.Count)];
 				Modification mod = Modifications[key][UnityEngine.Random.Range(0, Modifications[key].Count)];
-				if (restProgress[mod.id] > 0 && mod.Progress())
+				if (mod.id < restProgress.Length && restProgress[mod.id] > 0 && mod.Progress())
 					can--;
 			}
 		}
