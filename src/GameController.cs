@@ -105,6 +105,7 @@ public class GameController : MonoBehaviour
         {
             CameraShaderEnabled();
             StaticData.loadedGame = false;
+            StaticData.NowGameStatus = GameStatus.Start;
             if (!StaticData.isVirusGame)
             {
                  if (Virus_player.GetNowCountModifi > 0)
