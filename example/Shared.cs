@@ -37,7 +37,7 @@ public static class Shared
 
     public static void Music()
     {
-        GameObject music = new GameObject("Music");
+        GameObject music = new GameObject("Music player");
         AudioSource source = music.AddComponent<AudioSource>();
         source.loop = true;
         music.AddComponent<MMusic>();
