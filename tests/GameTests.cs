@@ -24,16 +24,40 @@ public class GameTests
     }
 
     [Fact]
-    public void AntidotePaysMoneyAndTwiceThePriceOnTransmission()
+    public void AntidotePaysThePriceShownTwiceOnTransmissionAndMoreAgainstDrugResistance()
     {
         Start();
         Run(NewAntidoteGame);
         StaticData.NowMoney = 100;
-        Run("click Develop antidote", "wait 1", "click Contact 1", "click Develop", "click Symptoms tab", "wait 1");
-        Assert.Equal(100 - 2 * 3, StaticData.NowMoney);
-        Run("click Cough 1", "click Develop");
-        Assert.Equal(100 - 2 * 3 - 4, StaticData.NowMoney);
-        Assert.Equal(1, StaticData.AntidotProgress[7]);
+        StaticData.VirusProgress[16] = 0;
+        StaticData.NowVirus.VirusChange();
+        Run("click Develop antidote", "wait 1", "click Symptoms tab", "wait 1", "click Cough 1", "click Develop");
+        Assert.Equal(100 - 4, StaticData.NowMoney);
+        StaticData.VirusProgress[16] = 1;
+        StaticData.NowVirus.VirusChange();
+        Run("click Transmission tab", "wait 1", "click Contact 1");
+        Assert.Equal("- 7 M", Text("Price"));
+        Run("click Develop", "wait 1");
+        Assert.Equal(100 - 4 - 7, StaticData.NowMoney);
+        Assert.Equal(1, StaticData.AntidotProgress[0]);
+    }
+
+    [Fact]
+    public void ResearchRaisesTheLaggingLevelsAndOffersItsNextLevel()
+    {
+        Start();
+        Run(NewAntidoteGame);
+        Run("click Develop antidote", "wait 1", "click Abilities tab", "wait 1");
+        for (int level = 1; level <= 3; level++)
+        {
+            Run("click Research " + level);
+            StaticData.NowMoney = 100;
+            System.Array.Clear(StaticData.VirusProgress);
+            StaticData.VirusProgress[7 + level] = 3;
+            Run("click Develop");
+            Assert.Equal(level, StaticData.AntidotProgress[20]);
+            Assert.Equal(3, StaticData.AntidotProgress[7 + level]);
+        }
     }
 
     [Fact]
@@ -68,6 +92,39 @@ public class GameTests
         Assert.Equal(infected, Text("Infected"));
         Assert.Equal(dead, Text("Dead"));
         if (!virus) Assert.NotEmpty(Find<WindowsController>().MailBox.Messages);
+    }
+
+    [Fact]
+    public void AGameLoadedFromTheGameMenuSpreadsAsAContinuedOne()
+    {
+        Start();
+        Run(NewAntidoteGame);
+        System.Array.Clear(StaticData.VirusProgress);
+        for (int i = 0; i < 7; i++)
+            StaticData.VirusProgress[i] = 3;
+        Run("click Menu", "wait 1", "click Save and exit", "wait 1", "click Yes", "wait 2", "click Back from mode choice", "wait 1",
+            "click Play", "wait 1", "click Continue", "wait 1", "click Menu", "wait 1", "click Load", "wait 1", "click Yes", "wait 2", "click Speed 3");
+        int loaded = Infected();
+        for (int n = 0; n < 60 && Infected() == loaded; n++)
+            Run("wait 1");
+        Assert.True(Infected() > loaded);
+    }
+
+    private static int Infected() { return Find<MapController>().GetCountries().Count(c => c.isInfected); }
+
+    [Fact]
+    public void Speed3PassesMoreDaysThanSpeed1()
+    {
+        Start();
+        Run(NewVirusGame);
+        Run("click Китай", "click Popup", "click Speed 1");
+        System.DateTime from = StaticData.NowDate;
+        Run("wait 15");
+        double slow = (StaticData.NowDate - from).TotalDays;
+        Run("click Speed 3");
+        from = StaticData.NowDate;
+        Run("wait 15");
+        Assert.True((StaticData.NowDate - from).TotalDays > 2 * slow);
     }
 
     [Fact]

@@ -28,6 +28,21 @@ public class MenuTests
         Assert.Equal("0.25", Text("Music volume"));
         Assert.Equal("0", Text("Sound volume"));
         Assert.Equal(0.8f, StaticData.NowDifficult);
+        Run("click Music");
+        Assert.Equal("0", Text("Music volume"));
+        Run("click Music");
+        Assert.Equal("1", Text("Music volume"));
+    }
+
+    [Fact]
+    public void TheShopAndTheRemoveAdsScreenLeaveThePurchaseUnpaid()
+    {
+        Start();
+        Run("click Open shop", "wait 1", "click Buy product 1", "click Buy product 3", "click Shop restore", "wait 1");
+        Assert.DoesNotContain(Find<ShopWindowController>().inAppViewsArray, view => view.successImage.gameObject.activeSelf);
+        Run("click Shop close", "click Open remove ads", "wait 1", "click Remove ads restore", "wait 1");
+        Assert.DoesNotContain(new[] { "remove_ads", "dna_pack", "full_pack" }, PlayerPrefs.HasKey);
+        Assert.False(AMEvents.Ad.Banner.IsAdDisabled());
     }
 
     [Fact]
