@@ -41,7 +41,8 @@ public class Virus
 		for(int i = 0; i < StaticData.VirusProgress.Length;i++)
 		{
 			FullCountModifi += StaticData.VirusProgress[i];
-			NowModifics[i] = 0;
+			if(i != 15)
+				NowModifics[i] = 0;
 			if(i == 15||i == 17 || i ==16)
 				continue;
 			if(StaticData.VirusProgress[i] > 0)
@@ -84,8 +85,8 @@ public class Virus
 			for (int i = 0; i < StaticData.VirusProgress [16]; i++) 
 			{
 				if ((StaticData.AntidotProgress [16] - 1 < i)) {
-									NowSeverity += StaticData.VirusAndAnidotModifications [17] [i].sever;
-									NowModifics [16] += StaticData.VirusAndAnidotModifications [17] [i].Percent;
+									NowSeverity += StaticData.VirusAndAnidotModifications [16] [i].sever;
+									NowModifics [16] += StaticData.VirusAndAnidotModifications [16] [i].Percent;
 						}
 				else _NowCountModifi +=1;
 			}
