@@ -13,6 +13,7 @@ public class MenuWindow : WindowsGame
     public Button SoundBtn;
 
     private int nowTypeMessage;
+    private Coroutine blocking;
     private Color enabColor = new Color(1, 1, 1, 1);
     private Color disabColor = new Color(1, 1, 1, 0.5f);
 
@@ -38,12 +39,16 @@ public class MenuWindow : WindowsGame
 
     public void Block()
     {
-        StartCoroutine(Blocking());
+        if (blocking != null)
+            StopCoroutine(blocking);
+        blocking = StartCoroutine(Blocking());
     }
 
     public void UnBlock()
     {
-        StartCoroutine(UnBlocking());
+        if (blocking != null)
+            StopCoroutine(blocking);
+        blocking = StartCoroutine(UnBlocking());
     }
 
     IEnumerator Blocking()

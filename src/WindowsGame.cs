@@ -5,6 +5,7 @@ public class WindowsGame : MonoBehaviour {
 
     protected CanvasGroup group;
     protected bool WasBack;
+    private Coroutine fading;
 
     
 
@@ -31,8 +32,9 @@ public class WindowsGame : MonoBehaviour {
         
 
         gameObject.SetActive(true);
-        StopCoroutine(Showing());
-        StartCoroutine(Showing());
+        if (fading != null)
+            StopCoroutine(fading);
+        fading = StartCoroutine(Showing());
     }
 
     public IEnumerator Showing()
@@ -83,8 +85,9 @@ public class WindowsGame : MonoBehaviour {
 		if (gameObject.activeInHierarchy) {
 			if (WinStartCloseEvent != null)
 				WinStartCloseEvent ();
-			StopCoroutine (Hiding ());
-			StartCoroutine (Hiding ());
+			if (fading != null)
+				StopCoroutine (fading);
+			fading = StartCoroutine (Hiding ());
 		}
     }
 

@@ -21,6 +21,10 @@ public class GameTests
         Assert.True(Find<WindowsController>().VirusDisease.NowInfectivity.fillAmount > 0);
         Assert.Contains("plays Wrong", Run("click Contact 2", "click Evolve"));
         Assert.Equal(1, StaticData.VirusProgress[0]);
+        StaticData.NowDna = 5;
+        StaticData.VirusProgress[18] = StaticData.AntidotProgress[18] = 1;
+        Run("click Abilities tab", "wait 1", "click Resistance 1", "click Evolve", "wait 1");
+        Assert.True(StaticData.NowVirus.NowModifics[18] > 0);
     }
 
     [Fact]
@@ -151,6 +155,10 @@ public class GameTests
         Run(NewVirusGame);
         Run("click Китай", "click Popup", "wait 10");
         Assert.NotEqual("0", Text("Infected"));
+        Run("click Menu", "wait 1", "click Restart", "click No", "wait 2");
+        Assert.DoesNotContain("[Yes]", Run("show"));
+        Assert.Equal(1, Find<MenuWindow>().groupbuttons.alpha);
+        Run("click Close menu", "wait 1");
         Run("click Menu", "wait 1", "click Restart", "wait 1", "click Yes", "wait 2", "click Skip name", "wait 1");
         Assert.Equal("Game", Host.LoadedLevel);
         Assert.Equal("0", Text("Infected"));
