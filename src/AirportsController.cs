@@ -11,6 +11,7 @@ public class AirportsController : MonoBehaviour {
 
     public int StartCount;
     public float TimeToNextSpawn;
+    float BaseTimeToNextSpawn;
 
     bool pause;
 
@@ -29,6 +30,7 @@ public class AirportsController : MonoBehaviour {
             airplanes.Push(Airplane.GetComponent<airplane>());
         }
         pause = false;
+        BaseTimeToNextSpawn = TimeToNextSpawn;
     }
 
     public void setAirportsList(List<Airport> airports)
@@ -59,6 +61,7 @@ public class AirportsController : MonoBehaviour {
             p.gameObject.SetActive(false);
             BusyAirplanes.Remove(p); 
             airplanes.Push(p);
+            ChangedTimeScaleEvent -= p.TimeScaleChangedHandler;
         }
     }
 
@@ -81,7 +84,7 @@ public class AirportsController : MonoBehaviour {
         {            
             if (!pause)
             { 
-                if (airplanes.Count > 1)
+                if (airplanes.Count > 0)
                 {
                     Airport AirportStart = airports[Random.Range(0, airports.Count)];
                     Airport AirportEnd = airports[Random.Range(0, airports.Count)];
@@ -98,7 +101,7 @@ public class AirportsController : MonoBehaviour {
                         StartCoroutine(FlyAirPlane(AirportStart, AirportEnd, Airplane, AirplaneWillInfect));
 
                         decimal PerDead = decimal.Divide(StaticData.NowDead, StaticData.FullPopulation);
-                        TimeToNextSpawn += decimal.ToSingle(PerDead * new decimal(3));
+                        TimeToNextSpawn = BaseTimeToNextSpawn + decimal.ToSingle(PerDead * new decimal(3));
                         if (decimal.Compare(PerDead, new decimal(8, 0, 0, false, 1)) > 0)
                             break;
                     }

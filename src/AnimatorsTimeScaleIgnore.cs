@@ -12,6 +12,6 @@ public class AnimatorsTimeScaleIgnore : MonoBehaviour
 	{
 		if(animators.Count > 0)
 			for(i =0; i < animators.Count;i++)
-				animators[i].playbackTime = 1 /Time.timeScale;
+				animators[i].updateMode = AnimatorUpdateMode.UnscaledTime;
 	}
 }

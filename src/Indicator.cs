@@ -30,6 +30,8 @@ public class Indicator : MonoBehaviour {
 
     void OnValidate()
     {
+        if (textM == null)
+            Awake();
         //Меняем текст
         textM.text = Text;
         //Увеличиваем середину

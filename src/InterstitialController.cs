@@ -35,7 +35,7 @@ public class InterstitialController : MonoBehaviour {
 	// Update is called once per frame
 	void LateUpdate () {
 
-        if (nowtime != -1)
+        if (nowtime != -1 && Time.timeScale > 0)
         {
             nowtime += Time.deltaTime / Time.timeScale;
         }

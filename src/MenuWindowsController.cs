@@ -316,6 +316,12 @@ public class MenuWindowsController : MonoBehaviour
 
 	public void ClosedAll()
 	{
+		if (menuSettingWindow.isActive || menuChooseWindow.isActive || menuMainWindows.isActive || menuNewLoadWindow.isActive)
+			return;
+		menuSettingWindow.WinClosedEvent -= ClosedAll;
+		menuChooseWindow.WinClosedEvent -= ClosedAll;
+		menuMainWindows.WinClosedEvent -= ClosedAll;
+		menuNewLoadWindow.WinClosedEvent -= ClosedAll;
 		if (ClosedAllEvent != null) 
 		{
 			ClosedAllEvent ();

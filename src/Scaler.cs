@@ -31,7 +31,7 @@ public class Scaler : MonoBehaviour {
         float camSizeInPixels = cam.orthographicSize * 2;
         Vector2 camSize = new Vector2(camRatio * camSizeInPixels, camSizeInPixels);
 
-        transform.localScale = new Vector3(FillWidth ? camSize.x / ObjSize.x : 1, FillHeight ? camSize.y / ObjSize.y : 1, scaleTemp.z);
+        transform.localScale = new Vector3(FillWidth ? camSize.x / ObjSize.x : scaleTemp.x, FillHeight ? camSize.y / ObjSize.y : scaleTemp.y, scaleTemp.z);
     }
 
     public void Fill(bool fillWidth, bool fillHeight)

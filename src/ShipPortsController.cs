@@ -12,6 +12,7 @@ public class ShipPortsController : MonoBehaviour
 	public int StartCount;														// СТАРТОВОЕ КОЛ-ВО ВОДНЫХ ТРАНСПОРТОВ
 	public float TimeToNextSpawn;												//ВРЕМЯ ДО СЛЕДУЩЕГО ПОРОЖДЕНИЯ
 	public bool pause;
+	float BaseTimeToNextSpawn;
 	
 	public void Awake()
 	{
@@ -26,6 +27,7 @@ public class ShipPortsController : MonoBehaviour
 			Ships.Push(tShip.GetComponent<ship>());									// ЗАПИХИВАНИЕ
 		}
 		pause = false;
+		BaseTimeToNextSpawn = TimeToNextSpawn;
 	}
 
 	public void setShipPortList(List<ShipPort> shipPorts)
@@ -93,11 +95,11 @@ public class ShipPortsController : MonoBehaviour
 		{
 			if(!pause)
 			{
-			if(Ships.Count > 1)											// ЕСЛИ ЕСТЬ СВОБОДНЫЕ КОРАБЛИ 
+			if(Ships.Count > 0)											// ЕСЛИ ЕСТЬ СВОБОДНЫЕ КОРАБЛИ 
 			{
 					ShipPort ShipPortStart = ShipPorts[Random.Range(0, ShipPorts.Count)];		//СТАРАЯ ПОРТА С КОТОРОЙ НАЧНЕТСЯ ДВИЖЕНИЕ
 					randWay = ShipPortStart.GetRandomWay();									//ПОЛУЧЕНИЕ СЛУЧАЙНОГО НАПРАВЛЕНИЯ
-			if(ShipPortStart.GetStatus() == RegionStatus.Open && randWay.Finish.GetShipPort.GetStatus() == RegionStatus.Open)	//ПРОВЕРКА ОТКРЫТО ЛИ НАПРАВЛЕНИЕ
+			if(ShipPortStart.GetStatus() == RegionStatus.Open && randWay != null && randWay.Finish.GetShipPort.GetStatus() == RegionStatus.Open)	//ПРОВЕРКА ОТКРЫТО ЛИ НАПРАВЛЕНИЕ
 			{//ТЕПЕРЬ ВАЖНО ПРОВЕРИТЬ ЯВЛЯЕТСЯ ЛИ ПОРТ ЗАРАЖЕННЫМ
 				ShipWillInfect = false;
 				if(ShipPortStart.CountryInfected)	//ШАНС ЗАРАЖЕННОГО КОРАБЛЯ
@@ -128,7 +130,7 @@ public class ShipPortsController : MonoBehaviour
 						                                              "oncompletetarget", gameObject,
 					                                              "oncompleteparams", param));
 					decimal PerDead = decimal.Divide(StaticData.NowDead,StaticData.FullPopulation);
-					TimeToNextSpawn +=  decimal.ToSingle(PerDead * 3);
+					TimeToNextSpawn = BaseTimeToNextSpawn + decimal.ToSingle(PerDead * 3);
 					if(PerDead > 0.8M)
 						break;
 			}

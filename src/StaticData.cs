@@ -61,10 +61,7 @@ public static class StaticData
         set
         {
             // Assigning null drops the cached instance, so the next read builds a fresh Virus.
-            if (value == null)
-            {
-                _NowVirus = value;
-            }
+            _NowVirus = value;
         }
     }
     public static float nowTimeScale = 1f;

@@ -135,9 +135,11 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         public float speed = 1f;
-        public float playbackTime;
-        public void Rebind() { playbackTime = 0; }
+        public AnimatorUpdateMode updateMode;
+        public void Rebind() { }
     }
+
+    public enum AnimatorUpdateMode { Normal, AnimatePhysics, UnscaledTime }
 
     public class AudioClip : Object { }
 
