@@ -372,6 +372,8 @@ public class GameController : MonoBehaviour
             metka = false;
             while (!metka)
             {
+                while (pause)
+                    yield return null;
                 CountryMap cm = GetRandomInfectedCountry();
                 if (UnityEngine.Random.Range(0f, 1f) < 0.01f && cm.GetNeighbour.Count > 0)
                 {
@@ -448,7 +450,7 @@ public class GameController : MonoBehaviour
         if (p > 0.7f) eventsInGame.CrachBanks();
         if (p > 0.8f) eventsInGame.LotDead();
         if (p > 0.9f) eventsInGame.VirusWillKillAll();
-        if (p + p2 == 1) eventsInGame.NobodyHealthy();
+        if (decimal.Round(StaticData.NowDead + StaticData.NowInfected) == StaticData.FullPopulation) eventsInGame.NobodyHealthy();
         if (StaticData.NowVirus.GetPerNowCurrentModifi() > 0.5f) eventsInGame.ProgressCure50();
         if (StaticData.NowVirus.GetPerNowCurrentModifi() > 0.9f) eventsInGame.ProgressCure90();
     }

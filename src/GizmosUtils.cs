@@ -17,7 +17,7 @@ public static class GizmosUtils
 		{
 			GUI.skin = guiSkin;
 		}
-		GUIStyle style = (guiSkin != null && fontSize > 0)
+		GUIStyle style = (guiSkin != null)
 			? new GUIStyle(guiSkin.label)
 			: GUI.skin.label;
 		if (color.HasValue) {

@@ -76,6 +76,7 @@ public class MMusic : MonoBehaviour
 			AudioSource source = music.GetComponent<AudioSource>();
 			if (!WithChange)
 			{
+				music.StopChange();
 				source.Stop();
 				source.clip = clip;
 				source.Play();

@@ -89,6 +89,7 @@ public class PBar : MonoBehaviour
         totalTime = end;
         currentTime = start;
         Rect rect = new Rect(0, 0, (currentTime) / (totalTime) * fillWidth, fillHeight);
+        Destroy(fillRender.sprite);
         fillRender.sprite = Sprite.Create(Fill.texture, rect, new Vector2(0, 0.5f));
     }
 
@@ -99,6 +100,7 @@ public class PBar : MonoBehaviour
             if (Tick != null)
                 Tick();
             Rect rect = new Rect(0, 0, (currentTime) / (totalTime) * fillWidth, fillHeight);
+            Destroy(fillRender.sprite);
             fillRender.sprite = Sprite.Create(Fill.texture, rect, new Vector2(0, 0.5f));
             currentTime++;
             yield return new WaitForSeconds(1);

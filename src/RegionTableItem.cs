@@ -29,13 +29,13 @@ public class RegionTableItem : MonoBehaviour
 	public void OpenAir()
 	{
 		airplane.gameObject.SetActive (true);
-		airplane.sprite = StaticData.isVirusGame? StaticData.Sprites["AAIR"]:StaticData.Sprites["VAIR"];
+		airplane.sprite = StaticData.isVirusGame? StaticData.Sprites["VAIR"]:StaticData.Sprites["AAIR"];
 	}
 
 	public void OpenWater()
 	{
 		ship.gameObject.SetActive (true);
-		ship.sprite = StaticData.isVirusGame? StaticData.Sprites["ASHIP"]:StaticData.Sprites["VSHIP"];
+		ship.sprite = StaticData.isVirusGame? StaticData.Sprites["VSHIP"]:StaticData.Sprites["ASHIP"];
 	}
 
 	public void RefreshData(RegionStatus air, RegionStatus ship)

@@ -31,7 +31,8 @@ public class TutorialWindow : WindowsGame
     {
         base.CloseWindows();
 
-        WinClosedEvent += ClosedWindow;
+        if (isActive)
+            WinClosedEvent += ClosedWindow;
         foreach (TutorialCard item in Cards)
         {
             item.StopAllCoroutines();

@@ -183,6 +183,11 @@ namespace UnityEngine
         {
             if (ReferenceEquals(obj, null) || obj.destroyed) return;
             GameObject go = obj as GameObject;
+            if (!(obj is GameObject || obj is Component))
+            {
+                obj.destroyed = true;
+                return;
+            }
             if (go == null)
             {
                 Component c = (Component)obj;
