@@ -183,7 +183,7 @@ namespace UnityEngine
         {
             if (ReferenceEquals(obj, null) || obj.destroyed) return;
             GameObject go = obj as GameObject;
-            if (!(obj is GameObject || obj is Component))
+            if (go == null && !(obj is Component))
             {
                 obj.destroyed = true;
                 return;
