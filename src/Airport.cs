@@ -43,7 +43,7 @@ public class Airport : MonoBehaviour {
     {
         get {
             int Dif = 0;
-            decimal Random = new decimal(0);
+            decimal Random = 0;
             int NowVirus = StaticData.VirusProgress[3];
             int NowAnitod = StaticData.AntidotProgress[3];
             if ((Dif = NowAnitod - NowVirus) < 0)
@@ -55,7 +55,7 @@ public class Airport : MonoBehaviour {
                     int id = NowAnitod + (Dif - i);
                     Multiply += StaticData.VirusAndAnidotModifications[3][id].infect;
                 }
-                Random = decimal.Multiply(decimal.Divide(Country.NowInfected, Country.FullPopulation), (decimal)Multiply);
+                Random = Country.NowInfected / Country.FullPopulation * (decimal)Multiply;
             }
             return Random;
         }

@@ -100,9 +100,9 @@ public class AirportsController : MonoBehaviour {
                             AirplaneWillInfect = false;
                         StartCoroutine(FlyAirPlane(AirportStart, AirportEnd, Airplane, AirplaneWillInfect));
 
-                        decimal PerDead = decimal.Divide(StaticData.NowDead, StaticData.FullPopulation);
-                        TimeToNextSpawn = BaseTimeToNextSpawn + decimal.ToSingle(PerDead * new decimal(3));
-                        if (decimal.Compare(PerDead, new decimal(8, 0, 0, false, 1)) > 0)
+                        decimal PerDead = StaticData.NowDead / StaticData.FullPopulation;
+                        TimeToNextSpawn = BaseTimeToNextSpawn + decimal.ToSingle(PerDead * 3);
+                        if (PerDead > 0.8m)
                             break;
                     }
                 }

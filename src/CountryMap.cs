@@ -40,9 +40,9 @@ public class CountryMap : MonoBehaviour, IPointerClickHandler
     public decimal NowInfected { get { return _NowInfected; } }
     public decimal NowHealthy { get { return _NowHealthy; } }
     public decimal NowDead { get { return _NowDead; } }
-    public float GetPerInfected { get { return (float)(decimal.Divide(_NowInfected, infoCountry.population)); } }
-    public float GetPerDead { get { return (float)(decimal.Divide(_NowDead, infoCountry.population)); } }
-    public float GetPerHelthy { get { return (float)(decimal.Divide(_NowHealthy , infoCountry.population)); } }
+    public float GetPerInfected { get { return (float)(_NowInfected / infoCountry.population); } }
+    public float GetPerDead { get { return (float)(_NowDead / infoCountry.population); } }
+    public float GetPerHelthy { get { return (float)(_NowHealthy / infoCountry.population); } }
     public RegionStatus NowAirStatus
     {
         get

@@ -311,7 +311,7 @@ public class GameController : MonoBehaviour
                     Country.Value.CaclulateDamage(this);
 
                 //camera shader
-                float perDead = (float)(decimal.Divide(StaticData.NowDead, StaticData.FullPopulation));
+                float perDead = (float)(StaticData.NowDead / StaticData.FullPopulation);
                 analogCamera.noiseIntensity = perDead * 0.3f;
                 darkCamera.value = perDead * -5f;
                 if (perDead > 0.8f && !noiseStarted)
@@ -437,9 +437,9 @@ public class GameController : MonoBehaviour
     //in this func we check quantity of dead and will trigger appropriate events
     public void WhatHappend()
     {
-        float p = (float)(decimal.ToDouble(decimal.Divide(StaticData.NowDead, StaticData.FullPopulation)));
-        float p2 = (float)(decimal.ToDouble(decimal.Divide(StaticData.NowInfected, StaticData.FullPopulation)));
-        if (decimal.Compare(StaticData.NowDead, 1000000000) == 1)
+        float p = (float)decimal.ToDouble(StaticData.NowDead / StaticData.FullPopulation);
+        float p2 = (float)decimal.ToDouble(StaticData.NowInfected / StaticData.FullPopulation);
+        if (StaticData.NowDead > 1000000000)
             eventsInGame.BillionDead();
         if (p > 0.1f) eventsInGame.MillionDead();
         if (p > 0.2f) eventsInGame.Million2Dead();
@@ -565,15 +565,15 @@ public class GameController : MonoBehaviour
             else if (!StaticData.isVirusGame && WinEvent != null)
                 WinEvent(wincondition.ProgressModifi);
         }
-        else if (decimal.Compare(decimal.Round(StaticData.NowDead), StaticData.FullPopulation) == 0)
+        else if (decimal.Round(StaticData.NowDead) == StaticData.FullPopulation)
         {
             if (!StaticData.isVirusGame && LoseEvent != null)
                 LoseEvent(lossCondition.Dead);
             else if (StaticData.isVirusGame && WinEvent != null)
                 WinEvent(wincondition.Kill);
         }
-        else if (decimal.Compare(StaticData.NowInfected, 0.5m) <= 0 &&
-            decimal.Compare(StaticData.NowHealthy, 0) > 0)
+        else if (StaticData.NowInfected <= 0.5m &&
+            StaticData.NowHealthy > 0)
         {
             if (StaticData.isVirusGame && LoseEvent != null)
                 LoseEvent(lossCondition.Healthy);

@@ -61,8 +61,8 @@ public class MainPanelWindow : MonoBehaviour
 
 	public void RefreshStatusBar (CountryMap country)
 	{
-		decimal perIll = country == null ? decimal.Divide (StaticData.NowInfected, StaticData.FullPopulation) : decimal.Divide (country.NowInfected, country.FullPopulation);
-		decimal perHealthy = country == null ? decimal.Divide (StaticData.NowHealthy, StaticData.FullPopulation) : decimal.Divide (country.NowHealthy, country.FullPopulation);
+		decimal perIll = country == null ? StaticData.NowInfected / StaticData.FullPopulation : country.NowInfected / country.FullPopulation;
+		decimal perHealthy = country == null ? StaticData.NowHealthy / StaticData.FullPopulation : country.NowHealthy / country.FullPopulation;
 		downBar.Refresh ((float)perHealthy, (float)perIll);
 	}
 

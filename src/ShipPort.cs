@@ -60,7 +60,7 @@ public class ShipPort : MonoBehaviour
 							int ii = panti + (t - i);
 							tk += StaticData.VirusAndAnidotModifications [4] [ii].infect;
 					}
-				m = decimal.Multiply (decimal.Divide (Country.NowInfected, Country.FullPopulation), (decimal)tk);
+				m = Country.NowInfected / Country.FullPopulation * (decimal)tk;
 			}
 			return m;
 		}

@@ -129,7 +129,7 @@ public class ShipPortsController : MonoBehaviour
 						                                             "oncomplete", "ENDFUNC",
 						                                              "oncompletetarget", gameObject,
 					                                              "oncompleteparams", param));
-					decimal PerDead = decimal.Divide(StaticData.NowDead,StaticData.FullPopulation);
+					decimal PerDead = StaticData.NowDead / StaticData.FullPopulation;
 					TimeToNextSpawn = BaseTimeToNextSpawn + decimal.ToSingle(PerDead * 3);
 					if(PerDead > 0.8M)
 						break;

@@ -40,12 +40,12 @@ public class TableItem : MonoBehaviour
 	{
 		string s = Translator.Trans (dataCountry.gameObject.name);
 		Country.Text = (dataCountry.isInfected)? string.Format("<color=red>{0}</color>",s): s;
-		decimal inf = decimal.Divide(dataCountry.NowInfected, dataCountry.FullPopulation);
-		decimal hea = decimal.Divide(dataCountry.NowHealthy, dataCountry.FullPopulation);
-		decimal dea = decimal.Divide(dataCountry.NowDead, dataCountry.FullPopulation);
-		death.text =  string.Format("{0:0}%",decimal.Multiply(dea,100));
-		infected.text =  string.Format("{0:0}%",decimal.Multiply(inf,100));
-		healthy.text =  string.Format("{0:0}%",decimal.Multiply(hea,100));
+		decimal inf = dataCountry.NowInfected / dataCountry.FullPopulation;
+		decimal hea = dataCountry.NowHealthy / dataCountry.FullPopulation;
+		decimal dea = dataCountry.NowDead / dataCountry.FullPopulation;
+		death.text =  string.Format("{0:0}%",dea * 100);
+		infected.text =  string.Format("{0:0}%",inf * 100);
+		healthy.text =  string.Format("{0:0}%",hea * 100);
 		regions.RefreshData (dataCountry.NowAirStatus, dataCountry.NowShipStatus);
 		Alloceted.text = dataCountry.NowGivedMoney +" M";
 	}

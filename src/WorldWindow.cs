@@ -56,15 +56,15 @@ public class WorldWindow : WindowsGame
     }
 
     public void RefreshInfo() {
-        decimal per1 = decimal.Divide(StaticData.NowInfected, StaticData.FullPopulation);
-        decimal per2 = decimal.Divide(StaticData.NowHealthy, StaticData.FullPopulation);
-        decimal per3 = decimal.Divide(StaticData.NowDead, StaticData.FullPopulation);
+        decimal per1 = StaticData.NowInfected / StaticData.FullPopulation;
+        decimal per2 = StaticData.NowHealthy / StaticData.FullPopulation;
+        decimal per3 = StaticData.NowDead / StaticData.FullPopulation;
 
         diagram.Refresh((float)per2, (float)per1);
 
-        TextDeadPer.text = String.Format("{0:0}%", Decimal.Multiply(per3, 100));
-        TextInfectedPer.text = String.Format("{0:0}%", Decimal.Multiply(per1, 100));
-        TextHealthyPer.text = String.Format("{0:0}%", Decimal.Multiply(per2, 100));
+        TextDeadPer.text = String.Format("{0:0}%", per3 * 100);
+        TextInfectedPer.text = String.Format("{0:0}%", per1 * 100);
+        TextHealthyPer.text = String.Format("{0:0}%", per2 * 100);
         TextDead.text = String.Format("{0:#,##0}", StaticData.NowDead);
         TextInfected.text = String.Format("{0:#,##0}", StaticData.NowInfected);
         TextHealthy.text = String.Format("{0:#,##0}", StaticData.NowHealthy);
