@@ -95,7 +95,7 @@ public class AirportsController : MonoBehaviour {
                         ChangedTimeScaleEvent += Airplane.TimeScaleChangedHandler;
 
                         if (AirportStart.CountryInfected)
-                            AirplaneWillInfect = ((decimal)Random.Range(0f, 1f) < AirportStart.GetRandomBorder) ? true : false;
+                            AirplaneWillInfect = (decimal)Random.Range(0f, 1f) < AirportStart.GetRandomBorder;
                         else
                             AirplaneWillInfect = false;
                         StartCoroutine(FlyAirPlane(AirportStart, AirportEnd, Airplane, AirplaneWillInfect));

@@ -54,8 +54,7 @@ public class CountryMap : MonoBehaviour, IPointerClickHandler
             AirStatus = value;
             if(AirStatus != RegionStatus.None)
             {
-                var tmp = AirStatus == RegionStatus.Open ? true : false;
-                if (AirStatusChangedEvent != null) AirStatusChangedEvent(this, tmp);
+                if (AirStatusChangedEvent != null) AirStatusChangedEvent(this, AirStatus == RegionStatus.Open);
             }
         }
     }
@@ -70,8 +69,7 @@ public class CountryMap : MonoBehaviour, IPointerClickHandler
             ShipStatus = value;
             if (ShipStatus != RegionStatus.None)
             {
-                var tmp = ShipStatus == RegionStatus.Open ? true : false;
-                if (ShipStatusChangedEvent != null) ShipStatusChangedEvent(this, tmp);
+                if (ShipStatusChangedEvent != null) ShipStatusChangedEvent(this, ShipStatus == RegionStatus.Open);
             }
         }
     }
@@ -270,7 +268,7 @@ public class CountryMap : MonoBehaviour, IPointerClickHandler
         ForPointsCountry.offsetMax = Vector2.zero;
         ForPointsCountry.localPosition = Vector2.zero;
         ForPointsCountry.localScale = Vector2.one;
-        var count = (float)(CountryImg.sprite.textureRect.height / CountryImg.sprite.texture.height * (CountryImg.sprite.textureRect.width / CountryImg.sprite.texture.width)) + 0.0044f;
+        var count = CountryImg.sprite.textureRect.height / CountryImg.sprite.texture.height * (CountryImg.sprite.textureRect.width / CountryImg.sprite.texture.width) + 0.0044f;
         if(this.gameObject.name == "Центральная Европа")
         {
             count = count * 0.2f;

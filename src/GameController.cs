@@ -270,7 +270,7 @@ public class GameController : MonoBehaviour
     //Win condition if virus is killed all other
     public void ModificationBuyed(Modification value)
     {
-        if (value.isVirus == true && StaticData.isVirusGame)
+        if (value.isVirus && StaticData.isVirusGame)
         {
             this.eventsInGame.StartProgressCure();
             this.eventsInGame.StartProgressCureEvent -= aiController.StartAntidoteAI;
@@ -345,8 +345,8 @@ public class GameController : MonoBehaviour
                 {
                     if (InfectedCountries.Count != 0)
                     {
-                        int type = DNA <= 2 ? (int)PopupType.VPIN2 : (int)PopupType.VPIN3;
-                        popupController.ShowPopup(true, (PopupType)type,
+                        PopupType type = DNA <= 2 ? PopupType.VPIN2 : PopupType.VPIN3;
+                        popupController.ShowPopup(true, type,
                             DNA, cm);
                     }
                 }

@@ -38,7 +38,6 @@ public class MapController : MonoBehaviour
             item.Init();
             SomebodyClickedEvent += item.StopSelect;
             item.TapEvent += OnCountryTap;
-            Rect tm = item.GetComponent<RectTransform>().rect;
         }
 
         ocean.TapEvent += OnCountryTap;

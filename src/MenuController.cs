@@ -35,7 +35,7 @@ public class MenuController : MonoBehaviour {
 	void Start () 
 	{		
         //Включаем нужную музыку
-        MMusic.SetAudio(StaticData.AudioBig("MenuMusic"), StaticData.NowGameStatus == GameStatus.Stop ? true : false);
+        MMusic.SetAudio(StaticData.AudioBig("MenuMusic"), StaticData.NowGameStatus == GameStatus.Stop);
         StartCoroutine(CameraNoise());
     }
 
@@ -43,7 +43,7 @@ public class MenuController : MonoBehaviour {
     {
         MMusic.volume = StaticData.Music;
         //Вызываем метод инициализации у различных методов
-        sounder = FindObjectOfType<Sounder>(); ;
+        sounder = FindObjectOfType<Sounder>();
         menuWindowsController.Init(new EmptyEvent(PlaySoundTap));
         menuWindowsController.WasTapPlayEvent += new IntEvent(StartHiding);
     }

@@ -21,7 +21,7 @@ public class ShipPortsController : MonoBehaviour
 		BusyShips = new List<ship>();											//ИНИЦИАЛИЗАЦИЯ ЗАНЯТЫХ КОРАБЛЕЙ
 		for(int i = 0;i < StartCount;i++)										//СОЗДАНИЕ КОРАБЛЕЙ И ЗАПИХИВАНИЕ ИХ В СТЭК
 		{
-			GameObject tShip = Instantiate(Ship) as GameObject;						//ИНИЦИАЛИЗАЦИЯ NEW KORABL
+			GameObject tShip = Instantiate(Ship);						//ИНИЦИАЛИЗАЦИЯ NEW KORABL
 			tShip.transform.SetParent(ForShipsContainer);								//ВЫСТАВЛЕНИЕ КОНТЕЙНЕРА ДЛЯ КОРБАЛЯ
 			tShip.SetActive(false);													//ВЫКЛЮЧЕНИЕ
 			Ships.Push(tShip.GetComponent<ship>());									// ЗАПИХИВАНИЕ
@@ -108,7 +108,7 @@ public class ShipPortsController : MonoBehaviour
 									//ШАНС ЗАРАЖЕНИЯ
 									rand = (decimal)Random.Range(0.0f,1.0f);										//СЛУЧАЙНОЕ ЧИСЛО НА ШАНС
 									decimal randPer =  ShipPortStart.GetRandomBorder;	
-									ShipWillInfect = (rand < randPer)?true:false;				//ЯВЛЯЕТСЯ ЛИ КОРАБЛЬ ЗАРАЖЕННЫМ
+									ShipWillInfect = rand < randPer;				//ЯВЛЯЕТСЯ ЛИ КОРАБЛЬ ЗАРАЖЕННЫМ
 				}
 
 				//ЕСЛИ ПРОИЗОШЁЛ ПРИЗНАК ИНФЕКЦИИ ТО КОРАБЛЬ ЯВЛЯЕТСЯ ИНФЕЦИРОВАННЫМ 

@@ -43,7 +43,7 @@ public class Sounder : MonoBehaviour {
 
 	public void Play(string name, float volume)
 	{
-		AudioClip clip = StaticData.Audio[name] as AudioClip;
+		AudioClip clip = StaticData.Audio[name];
 		foreach (AudioSource source in sources)
 		{
 			if (!source.isPlaying)
