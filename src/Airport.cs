@@ -43,7 +43,7 @@ public class Airport : MonoBehaviour {
     {
         get {
             int Dif = 0;
-            decimal Random = 0;
+            decimal Border = 0;
             int NowVirus = StaticData.VirusProgress[3];
             int NowAnitod = StaticData.AntidotProgress[3];
             if ((Dif = NowAnitod - NowVirus) < 0)
@@ -55,9 +55,9 @@ public class Airport : MonoBehaviour {
                     int id = NowAnitod + (Dif - i);
                     Multiply += StaticData.VirusAndAnidotModifications[3][id].infect;
                 }
-                Random = Country.NowInfected / Country.FullPopulation * (decimal)Multiply;
+                Border = Country.NowInfected / Country.FullPopulation * (decimal)Multiply;
             }
-            return Random;
+            return Border;
         }
     }
 

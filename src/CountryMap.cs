@@ -464,13 +464,13 @@ public class CountryMap : MonoBehaviour, IPointerClickHandler
         {
             if (NowHealthy > 0)
             {
-                var boof = ((infoCountry.population * (decimal)infectivity) + (NowInfected * (decimal)infectivity)) * 0.0009m;
-                boof = boof > NowHealthy ? NowHealthy : boof;
+                var amount = ((infoCountry.population * (decimal)infectivity) + (NowInfected * (decimal)infectivity)) * 0.0009m;
+                amount = amount > NowHealthy ? NowHealthy : amount;
 
-                _NowHealthy -=  boof;
-                _NowInfected +=  boof;
-                StaticData.NowHealthy -= boof;
-                StaticData.NowInfected += boof;
+                _NowHealthy -=  amount;
+                _NowInfected +=  amount;
+                StaticData.NowHealthy -= amount;
+                StaticData.NowInfected += amount;
             }
 
             var cont = infectivity / StaticData.NowVirus.GetFullInfectivity() * GetPerInfected * StaticData.NowVirus.NowModifics[0] * 0.08f;
@@ -497,14 +497,14 @@ public class CountryMap : MonoBehaviour, IPointerClickHandler
                     countryEvents.CheckFirstDeath();
                 }
 
-                var boof = (_NowInfected + _NowHealthy) * ((decimal)infectedby) * 0.0009509m;
-                boof = _NowInfected < boof ? _NowInfected : boof;
+                var amount = (_NowInfected + _NowHealthy) * ((decimal)infectedby) * 0.0009509m;
+                amount = _NowInfected < amount ? _NowInfected : amount;
 
 
-                _NowInfected -= boof;
-                _NowDead += boof;
-                StaticData.NowInfected -= boof;
-                StaticData.NowDead += boof;
+                _NowInfected -= amount;
+                _NowDead += amount;
+                StaticData.NowInfected -= amount;
+                StaticData.NowDead += amount;
 
             }
             ChangeGraphic();
@@ -547,13 +547,13 @@ public class CountryMap : MonoBehaviour, IPointerClickHandler
     {
         if (_NowInfected > 0)
         {
-            var boof = infoCountry.population * 0.01m;
-            boof = _NowInfected < boof ? _NowInfected : boof;
+            var amount = infoCountry.population * 0.01m;
+            amount = _NowInfected < amount ? _NowInfected : amount;
 
-            _NowHealthy += boof;
-            _NowInfected -= boof;
-            StaticData.NowHealthy += boof;
-            StaticData.NowInfected -= boof;
+            _NowHealthy += amount;
+            _NowInfected -= amount;
+            StaticData.NowHealthy += amount;
+            StaticData.NowInfected -= amount;
 
             var count = (int)(maxPoints - maxPoints * (GetPerHelthy + GetPerDead));
 

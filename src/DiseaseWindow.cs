@@ -98,9 +98,9 @@ public class DiseaseWindow : WindowsGame
 
 		ThemeDiscr.Text = mod.ToString();
 		Discr.Text = mod.ToStringNowModifi();
-		bool path = !NowModifi.isVirus && NowModifi.transform.parent.name == "Transmission";
+		bool isTransmission = !NowModifi.isVirus && NowModifi.transform.parent.name == "Transmission";
 
-		int price = mod.isVirus ? StaticData.VirusAndAnidotModifications[mod.id][mod.nowIdModifi].price : (int)(StaticData.VirusAndAnidotModifications[mod.id][mod.nowIdModifi].price * (1 + StaticData.NowVirus.NowModifics[16]) * (path ? 2 : 1));
+		int price = mod.isVirus ? StaticData.VirusAndAnidotModifications[mod.id][mod.nowIdModifi].price : (int)(StaticData.VirusAndAnidotModifications[mod.id][mod.nowIdModifi].price * (1 + StaticData.NowVirus.NowModifics[16]) * (isTransmission ? 2 : 1));
 		CoinDiscr.Text = "- " + price + " " + (mod.isVirus ? Translator.Trans("DNA") : "M");
 		if (ModifiChangedEvent != null)
 			ModifiChangedEvent(NowModifi.id);
@@ -116,10 +116,10 @@ public class DiseaseWindow : WindowsGame
 			bool bydna = NowModifi.isVirus && !(StaticData.NowDna < (dnaprice = StaticData.VirusAndAnidotModifications[NowModifi.id][NowModifi.nowIdModifi].price));
 			bool bymoney = !NowModifi.isVirus && NowModifi.transform.parent.name != "Transmission" && !(StaticData.NowMoney < (moneyprice = (int)(StaticData.VirusAndAnidotModifications[NowModifi.id][NowModifi.nowIdModifi].price * (1 + StaticData.NowVirus.NowModifics[16]))));
 			bool bymoney2 = !NowModifi.isVirus && NowModifi.transform.parent.name == "Transmission" && !(StaticData.NowMoney < (moneyprice2 = (int)(StaticData.VirusAndAnidotModifications[NowModifi.id][NowModifi.nowIdModifi].price * (1 + StaticData.NowVirus.NowModifics[16]) * 2)));
-			bool path = bydna || bymoney || bymoney2;
+			bool canBuy = bydna || bymoney || bymoney2;
 
 			numprice = dnaprice + moneyprice + moneyprice2;
-			if (path)
+			if (canBuy)
 			{
 				if (NowModifi.isVirus)
 				{

@@ -24,16 +24,16 @@ public class EventsInCountyMap
 
 	public void WhatHappend()
 	{
-		var infact = Country.GetPerInfected + Country.GetPerDead;
-		if (infact > 0.01f && VirusNews5 != null)
+		var affected = Country.GetPerInfected + Country.GetPerDead;
+		if (affected > 0.01f && VirusNews5 != null)
 		{
 			VirusNews5(Country);
 		}
-		if (infact > 0.2f && VirusNews6 != null)
+		if (affected > 0.2f && VirusNews6 != null)
 		{
 			VirusNews6(Country);
 		}
-		if (infact > 0.5f)
+		if (affected > 0.5f)
 		{
 			switch (UnityEngine.Random.Range(0, 2))
 			{
@@ -47,7 +47,7 @@ public class EventsInCountyMap
 					break;
 			}
 		}
-		if (infact > 0.6f)
+		if (affected > 0.6f)
 		{
 			switch (UnityEngine.Random.Range(0, 2))
 			{

@@ -363,14 +363,14 @@ public class GameController : MonoBehaviour
     //MONEY
     IEnumerator GivingMoney()
     {
-        bool metka = false;
+        bool paid = false;
         while (true)
         {
             while (pause)
                 yield return null;
 
-            metka = false;
-            while (!metka)
+            paid = false;
+            while (!paid)
             {
                 while (pause)
                     yield return null;
@@ -396,7 +396,7 @@ public class GameController : MonoBehaviour
                         StaticData.NowMoney += Cost;
                         nowMoney = StaticData.NowMoney;
                     }
-                    metka = true;
+                    paid = true;
                 }
                 else
                     yield return new WaitForFixedUpdate();
@@ -767,9 +767,9 @@ public class GameController : MonoBehaviour
         StaticData.LoadFromString(mass[1]);
         Virus_player.VirusChange();
         string[] countries = mass[0].Split('&');
-        foreach(var xz in countries)
+        foreach(var country in countries)
         {
-            string[] loc = xz.Split('*');
+            string[] loc = country.Split('*');
             cmDictionary[loc[0]].LoadFromStringMass(loc);
             if (cmDictionary[loc[0]].isInfected)
                 InfectedCountries.Add(loc[0]);

@@ -84,12 +84,12 @@ public class MMusic : MonoBehaviour
 			else
 			{
 				music.StopChange();
-				music.StartChang(clip, source);
+				music.StartChange(clip, source);
 			}
 		}
 	}
 
-	public void StartChang(AudioClip clip, AudioSource source)
+	public void StartChange(AudioClip clip, AudioSource source)
 	{
 		StartCoroutine(ChangingClip(clip, source));
 	}
@@ -101,17 +101,17 @@ public class MMusic : MonoBehaviour
 
 	public IEnumerator ChangingClip(AudioClip clip, AudioSource source)
 	{
-		bool metka = false;
+		bool switched = false;
 		while (true)
 		{
-			if (!metka)
+			if (!switched)
 			{
 				source.volume = Mathf.Lerp(source.volume, 
 				                           0f,
 				                           Time.smoothDeltaTime * 2f);
 				if (Mathf.Abs(source.volume) < 0.05f)
 				{
-					metka = true;
+					switched = true;
 					source.Stop();
 					source.clip = clip;
 					source.Play();

@@ -54,12 +54,11 @@ public class MainController : MonoBehaviour {
 
         windowsController.MenuAcceptChoosenEvent += MenuAcceptChoosenEventHandler;
 
-        var blackAndWhite = Camera.main.GetComponent<CC_AnalogTV>();
-        var tint = Camera.main.GetComponent<CC_HueSaturationValue>();
-        var empty = Camera.main.GetComponent<CC_Grayscale>();
+        var analogCamera = Camera.main.GetComponent<CC_AnalogTV>();
+        var darkCamera = Camera.main.GetComponent<CC_HueSaturationValue>();
         var vibrance = Camera.main.GetComponent<CC_Vibrance>();
-        blackAndWhite.enabled = false;
-        tint.enabled = false;
+        analogCamera.enabled = false;
+        darkCamera.enabled = false;
         vibrance.enabled = false;
     }
 

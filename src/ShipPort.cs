@@ -49,20 +49,20 @@ public class ShipPort : MonoBehaviour
 		get	
 		{
 			//СИЛА ЗАРАЖЕНИЯ потдельно для каждой страны
-			int t = 0;
-			decimal m = 0;
+			int Dif = 0;
+			decimal Border = 0;
 			int pvirus = StaticData.VirusProgress [4];
 			int panti = StaticData.AntidotProgress [4];
-			if ((t = panti - pvirus) < 0) {
-				float tk = 0;
-				t = Mathf.Abs (t);
-					for (int i = 1; i < t + 1; i++) {
-							int ii = panti + (t - i);
-							tk += StaticData.VirusAndAnidotModifications [4] [ii].infect;
+			if ((Dif = panti - pvirus) < 0) {
+				float Multiply = 0;
+				Dif = Mathf.Abs (Dif);
+					for (int i = 1; i < Dif + 1; i++) {
+							int id = panti + (Dif - i);
+							Multiply += StaticData.VirusAndAnidotModifications [4] [id].infect;
 					}
-				m = Country.NowInfected / Country.FullPopulation * (decimal)tk;
+				Border = Country.NowInfected / Country.FullPopulation * (decimal)Multiply;
 			}
-			return m;
+			return Border;
 		}
 	}
 

@@ -144,17 +144,17 @@ public class ShipPortsController : MonoBehaviour
 
 	public void ENDFUNC(object vals)
 	{
-		Hashtable t = (Hashtable)vals;
-		bool b = (bool)t ["myBool"];
-		WayShip w = (WayShip)t["myWay"];															
-		ship ship = (ship)t["WhoHide"];	
+		Hashtable param = (Hashtable)vals;
+		bool infected = (bool)param ["myBool"];
+		WayShip way = (WayShip)param["myWay"];															
+		ship ship = (ship)param["WhoHide"];	
 		ChangedTimeScaleEvent -= ship.TimeScaleChangedHandler;										//ОТПИСАТЬ ОТ СКОРОСТИ
 		ship.gameObject.SetActive (false);															//ДЕАКТИВИРРОВАТЬ
 		BusyShips.Remove (ship);																	// УДАЛИТЬ ИЗ ЗАНЯТЫХ
 		Ships.Push (ship);																			// ДОБАВИТЬ В ОЧЕРЕДЬ
-		if(b)																						//ЕСЛИ КОРАБЛЬ ЗАРАЖЕННЫЙ
+		if(infected)																						//ЕСЛИ КОРАБЛЬ ЗАРАЖЕННЫЙ
 		{
-			w.Finish.GetShipPort.Infecting();													//ЗАРАЗИТЬ ПОРТ		
+			way.Finish.GetShipPort.Infecting();													//ЗАРАЗИТЬ ПОРТ		
 		}
 	}
 
