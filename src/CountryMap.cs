@@ -118,7 +118,7 @@ public class CountryMap : MonoBehaviour, IPointerClickHandler
     /// <param name="count">Кол-во спрятанных точек</param>
     void HidePoints(int count)
     {
-        count = ShowedPoints.Count <= count ? count : count;
+        count = ShowedPoints.Count >= count ? count : ShowedPoints.Count;
         for (int i = 0; i < count; i++)
         {
             var tmp = ShowedPoints[0];
